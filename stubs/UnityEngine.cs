@@ -48,10 +48,7 @@ namespace UnityEngine
             copy.transform.localRotation = original.transform.Rotation;
             foreach (var pair in map)
             {
-                if (pair.Key is Component)
-                {
-                    Host.CopyFields(pair.Key, pair.Value, map);
-                }
+                Host.CopyFields(pair.Key, pair.Value, map);
             }
             if (copy.Active)
             {
@@ -869,9 +866,9 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (var go in objects.Where(g => g.Active).ToList())
+            foreach (var mb in Behaviours())
             {
-                SendAll(go, "OnApplicationQuit");
+                Send(mb, "OnApplicationQuit");
             }
         }
 
