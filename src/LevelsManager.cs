@@ -129,11 +129,11 @@ public class LevelsManager : MonoBehaviour
 
     public void SkipLevel()
     {
+        // Runs before NextLevel, so the skip event carries the skipped level's index; NextLevel
+        // also logs LevelComplete for it.
+        AnLevelSkip();
         NextLevel();
         CreateLevel();
-        // Runs after NextLevel, so the skip event carries the new index, and LevelComplete is also
-        // logged for the skipped level.
-        AnLevelSkip();
     }
 
     public void NextLevel()
@@ -161,9 +161,18 @@ public class LevelsManager : MonoBehaviour
         AnalyticsEvent.LevelSkip(rnd_level);
     }
 
+    Coroutine restartRoutine;
+
+    /// <summary>
+    /// A Restart still waiting is stopped first, so quick calls make one level.
+    /// </summary>
     public void CreateLevel()
     {
-        StartCoroutine(Restart());
+        if (restartRoutine != null)
+        {
+            StopCoroutine(restartRoutine);
+        }
+        restartRoutine = StartCoroutine(Restart());
     }
 
     IEnumerator Restart()

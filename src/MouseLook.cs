@@ -29,7 +29,7 @@ public class MouseLook : MonoBehaviour
 
         // Keyboard axes and the on-screen joystick axes are summed, so both can steer at once.
         var vert = (Input.GetAxis("Vertical") + CnInputManager.GetAxis("Vertical")) * sensitivityVert;
-        _rotationX = transform.localEulerAngles.x + vert;
+        _rotationX = Mathf.Clamp(Mathf.DeltaAngle(0, transform.localEulerAngles.x) + vert, minimumVert, maximumVert);
 
         var hor = (Input.GetAxis("Horizontal") + CnInputManager.GetAxis("Horizontal")) * sensitivityHor;
         // Horizontal input rolls around z rather than yawing, and y is forced to zero every frame.

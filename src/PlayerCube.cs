@@ -26,7 +26,7 @@ public class PlayerCube : MonoBehaviour
         pos_y = Mathf.RoundToInt(transform.position.z);
 
         go_mesh = GetComponentInChildren<MeshFilter>().gameObject;
-        go_mesh.transform.root.parent = null;
+        go_mesh.transform.parent = transform.root;
 
 
         // Marks its own cell 2 so other cubes stop in front of it.

@@ -29,6 +29,12 @@ public class RewardedAdsButton : MonoBehaviour, IUnityAdsListener
         Advertisement.Initialize(gameId, false);
     }
 
+    // The ads service outlives the scene, so a destroyed button stops listening.
+    void OnDestroy()
+    {
+        Advertisement.RemoveListener(this);
+    }
+
     // Implement a function for showing a rewarded video ad:
     void ShowRewardedVideo()
     {

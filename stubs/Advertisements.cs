@@ -2,6 +2,7 @@
 // fetched or played. Initialize makes the placements ready two seconds of game time later and tells
 // each listener so; Show tells the listeners that the ad started and finished; the banner says on
 // output when it is shown or hidden. A video is watched to the end unless a test sets NextResult.
+// Listeners stay until removed, as the service outlives a scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +51,7 @@ namespace UnityEngine.Advertisements
         }
 
         public static void AddListener(IUnityAdsListener listener) { listeners.Add(listener); }
+        public static void RemoveListener(IUnityAdsListener listener) { listeners.Remove(listener); }
 
         public static void Show(string placementId)
         {
@@ -59,13 +61,9 @@ namespace UnityEngine.Advertisements
             Tell(l => l.OnUnityAdsDidFinish(placementId, NextResult));
         }
 
-        // A listener whose object has been destroyed is no longer told.
         static void Tell(Action<IUnityAdsListener> call)
         {
-            foreach (var listener in listeners.ToList().Where(l => !(l is Object o) || o))
-            {
-                call(listener);
-            }
+            listeners.ToList().ForEach(call);
         }
 
         internal static void Reset()

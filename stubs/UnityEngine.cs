@@ -397,6 +397,13 @@ namespace UnityEngine
     {
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360 + 360) % 360;
+            return delta > 180 ? delta - 360 : delta;
+        }
     }
 
     public enum KeyCode { Space = 32 }
@@ -739,6 +746,10 @@ namespace UnityEngine
             }
             foreach (var g in go.Tree().ToList())
             {
+                if (messages)
+                {
+                    g.components.OfType<MonoBehaviour>().Where(mb => mb.awake).ToList().ForEach(mb => Send(mb, "OnDestroy"));
+                }
                 g.destroyed = true;
                 g.components.ForEach(c => c.destroyed = true);
                 objects.Remove(g);

@@ -30,6 +30,7 @@ public class GameTests : Harness
         Do("wait 1", "click btn_play");
         Swipe(0, 150);
         Assert.Equal((1f, 3f), (At("cube_a").x, At("cube_a").z));
+        Assert.InRange(At("mesh").z, 2f, 2.9f);
         Assert.Equal("1", TextOf("txt_turn"));
         Swipe(0, 150);
         Assert.Equal("1", TextOf("txt_turn"));

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Facebook.Unity;
 using Unity.Notifications.Android;
 using UnityEngine;
@@ -19,12 +20,16 @@ public class ServiceTests : Harness
         Assert.DoesNotContain("rewardedVideo started", Output);
         Do("wait 1");
         Assert.True(skip.interactable);
-        Do("click btn_skip", "wait 1");
+        Do("click btn_restart_level", "wait 1", "click btn_play", "click btn_skip", "wait 1");
         Assert.Contains("Analytics: LevelComplete 0", Output);
-        Assert.Contains("Analytics: LevelSkip 1", Output);
+        Assert.Contains("Analytics: LevelSkip 0", Output);
+        Assert.Single(Regex.Matches(Output, "LevelSkip"));
         Assert.Equal(1, PlayerPrefs.GetInt("rnd_level"));
         Assert.Equal("Level 2", TextOf("txt_level"));
         Assert.NotNull(Find("level_2(Clone)"));
+
+        Do("click btn_skip", "click btn_skip", "wait 1");
+        Assert.Same(Find("level_2(Clone)"), Find("camera").GetComponent<LevelsManager>().go_level);
     }
 
     [Theory]
