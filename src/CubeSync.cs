@@ -323,7 +323,7 @@ public class CubeSync : MonoBehaviour
 
     public GameObject panel_win;
 
-    int tmp_vin;
+    int players_on_marker;
 
     void Update()
     {
@@ -333,21 +333,21 @@ public class CubeSync : MonoBehaviour
         // counts are zero and the level is won at once.
         if (!isMove)
         {
-            tmp_vin = 0;
+            players_on_marker = 0;
             for (int i = 0; i < players.Length; i++)
             {
                 if (players[i].GetComponent<PlayerCube>().onMarker == true)
                 {
-                    tmp_vin++;
+                    players_on_marker++;
                 }
             }
 
-            if (tmp_vin == players.Length)
+            if (players_on_marker == players.Length)
             {
                 Victory();
             }
 
-            tmp_vin = 0;
+            players_on_marker = 0;
         }
     }
 
