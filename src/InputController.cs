@@ -34,11 +34,11 @@ public class InputController : MonoBehaviour
         // isSwiping makes one drag give one move.
         if (isSwiping)
         {
-            Vector2 Check = (Vector2)Input.mousePosition - startPos;
-            if (Check.magnitude >= swipeMinDistance)
+            Vector2 swipe = (Vector2)Input.mousePosition - startPos;
+            if (swipe.magnitude >= swipeMinDistance)
             {
                 isSwiping = false;
-                ChangeMoveDirection(Check);
+                ChangeMoveDirection(swipe);
             }
 
         }
@@ -56,11 +56,11 @@ public class InputController : MonoBehaviour
             {
                 if (isSwiping)
                 {
-                    Vector2 Check = touch.position - startPos;
-                    if (Check.magnitude >= swipeMinDistance)
+                    Vector2 swipe = touch.position - startPos;
+                    if (swipe.magnitude >= swipeMinDistance)
                     {
                         isSwiping = false;
-                        ChangeMoveDirection(Check);
+                        ChangeMoveDirection(swipe);
                     }
                 }
             }
